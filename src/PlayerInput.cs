@@ -22,7 +22,8 @@ public class PlayerInput : MonoBehaviour
 	{
 		// A zero direction makes this a point test: it only finds a 2D collider lying under the
 		// tapped world position.
-		RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(data.currentInputModule.input.mousePosition), Vector2.zero);
+		Vector3 tapPoint = Camera.main.ScreenToWorldPoint(data.currentInputModule.input.mousePosition);
+		RaycastHit2D hit = Physics2D.Raycast(tapPoint, Vector2.zero);
 		if (hit.collider != null)
 		{
 			if (hit.collider.gameObject.tag == "pickup")
@@ -61,10 +62,10 @@ public class PlayerInput : MonoBehaviour
 		}
 		else
 		{
-			// With no collider hit, hit.point is the zero vector, so the player is sent toward the
-			// world origin rather than the tapped spot.
+			// With no collider hit, hit.point is the zero vector, so the player is sent to the tapped
+			// world point instead.
 			if((PlayerController.instance.State!=PlayerController.PlayerState.Exploration))
-			PlayerController.instance.OnClickAndGo(hit.point);
+			PlayerController.instance.OnClickAndGo(tapPoint);
 		}
 	}
 }

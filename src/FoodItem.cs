@@ -1,0 +1,5 @@
+[System.Serializable]
+public class FoodItem {
+	public string nameKey;
+	public int exp;
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class PickUpBehaviour : MonoBehaviour {
+	public PickUpType type;
+}

@@ -1,0 +1,6 @@
+public class Shit_PickUpBehaviour : PickUpBehaviour {
+
+	public void Initialize(){
+		type = PickUpType.Shit;
+	}
+}
