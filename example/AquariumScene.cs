@@ -1,4 +1,4 @@
-// The start's part of Unity: builds the scene in code as the Unity scene would hold it.
+// The start's part of Unity: builds the scene as the Unity scene would hold it.
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -11,7 +11,7 @@ public static class AquariumScene {
 		new GameObject("Main Camera", typeof(Camera)).transform.position = new Vector3(0, 3, -10);
 		Box(new GameObject("Tank"), 5.5f, 8).transform.position = new Vector3(0, 3, 0);
 		AquariumManager aquarium = new GameObject("AquariumManager").AddComponent<AquariumManager>();
-		aquarium.inGamePanel = new GameObject("InGamePanel", typeof(RectTransform)).GetComponent<RectTransform>();
+		aquarium.inGamePanel = (RectTransform)new GameObject("InGamePanel", typeof(RectTransform)).transform;
 		aquarium.pickupPrefab = PickUp<Food_PickUpBehaviour>("Food");
 		aquarium.shitPrefab = PickUp<Shit_PickUpBehaviour>("Shit");
 		aquarium.addCoinsTxtPrefab = FrameLoop.Prefab("AddCoinsTxt", typeof(Text));
@@ -27,9 +27,8 @@ public static class AquariumScene {
 		new GameObject("GameExpManager", typeof(GameExpManager));
 
 		MarketController market = new GameObject("MarketController").AddComponent<MarketController>();
-		market.foods.Add(new FoodItem { nameKey = "flakes", exp = 10 });
-		market.foods.Add(new FoodItem { nameKey = "worm", exp = 25 });
-		foreach ((string name, int price, int level) in new[] { ("Coral", 50, 1), ("Castle", 150, 1), ("Wreck", 80, 2) })
+		foreach (int exp in new[] { 10, 25 }) market.foods.Add(new FoodItem { nameKey = "food" + exp, exp = exp });
+		foreach ((string name, int price, int level) in new[] { ("Coral", 50, 1), ("Castle", 150, 2) })
 			market.aquariumItems.Add(new AquariumItem { nameKey = name, price = price, requireLevel = level, isNew = name == "Coral", itemSprite = new Sprite() });
 		foreach ((string name, int type, int price, int level) in new[] { ("Cap", 0, 40, 1), ("Crown", 0, 30, 1), ("Glasses", 1, 60, 2) })
 			market.clothItems.Add(new ClothItem { nameKey = name, clothType = type, price = price, requireLevel = level, isNew = name != "Crown", clothSprite = new Sprite() });
@@ -64,7 +63,7 @@ public static class AquariumScene {
 		return prefab;
 	}
 
-	// A shop row: each GameObject, Text or Image field of its behaviour is a child named after the field.
+	// A shop row: a child for each GameObject, Text or Image field, named after it.
 	static GameObject Row<T>(string name) where T : MonoBehaviour {
 		GameObject row = FrameLoop.Prefab(name, typeof(T));
 		T behaviour = row.GetComponent<T>();
@@ -80,9 +79,9 @@ public static class AquariumScene {
 	public static void Tap(float x, float y) => PlayerInput.instance.OnClick(new BaseEventData { currentInputModule = new BaseInputModule { input = new BaseInput { mousePosition = new Vector2(x, y) } } });
 
 	public static string Show() {
-		PlayerProperties player = PlayerProperties.instance;
-		return FrameLoop.List() + $"\ncoins {player.currency}, happiness {player.happyPoints}, level {GameExpManager.instance.currentLevel}, exp {GameExpManager.instance.currentExp}, animation {PlayerController.instance.currentAnimation}"
-			+ "\nunlocked: " + string.Join(", ", player.unlockedAquariumItems.Select(i => i.nameKey).Concat(player.unlockedCloths.Select(c => c.nameKey)))
-			+ "\nequipped: " + string.Join(", ", player.equippedAquariumItems.Select(p => $"{p.Value.nameKey} on place holder {p.Key}").Concat(player.equippedCloths.Select(p => $"{p.Value.nameKey} as cloth type {p.Key}")));
+		PlayerProperties p = PlayerProperties.instance;
+		return FrameLoop.List() + $"\ncoins {p.currency}, happiness {p.happyPoints}, level {GameExpManager.instance.currentLevel}, exp {GameExpManager.instance.currentExp}, animation {PlayerController.instance.currentAnimation}"
+			+ "\nunlocked: " + string.Join(", ", p.unlockedAquariumItems.Select(i => i.nameKey).Concat(p.unlockedCloths.Select(c => c.nameKey)))
+			+ "\nequipped: " + string.Join(", ", p.equippedAquariumItems.Select(e => $"{e.Value.nameKey} on place holder {e.Key}").Concat(p.equippedCloths.Values.Select(c => c.nameKey)));
 	}
 }

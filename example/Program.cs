@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using UnityEngine;
 
 AquariumScene.Build();
-Console.WriteLine("commands: tap X Y | click OBJECT METHOD | pause | resume | wait SECONDS | show | quit");
 Task<string> next = Task.Run(Console.ReadLine);
 DateTime last = DateTime.Now, waitUntil = last;
 while (true) {

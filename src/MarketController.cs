@@ -55,14 +55,20 @@ public class MarketController : MonoBehaviour {
 		}
 	}
 
-	public void OnBuyAquariumItem(AquariumItem item, bool equip){
-		if (PlayerProperties.instance.currency < item.price) {
-			return;
+	bool Pay(int price){
+		if (PlayerProperties.instance.currency < price) {
+			return false;
 		}
-		PlayerProperties.instance.AddCoin (-item.price);
-		PlayerProperties.instance.UnlockAquariumItem (item);
-		if (equip) {
-			OnSelectAquariumItem (item);
+		PlayerProperties.instance.AddCoin (-price);
+		return true;
+	}
+
+	public void OnBuyAquariumItem(AquariumItem item, bool equip){
+		if (Pay (item.price)) {
+			PlayerProperties.instance.UnlockAquariumItem (item);
+			if (equip) {
+				OnSelectAquariumItem (item);
+			}
 		}
 	}
 
@@ -73,13 +79,11 @@ public class MarketController : MonoBehaviour {
 	}
 
 	public void OnBuyCloth(ClothItem cloth, bool equip){
-		if (PlayerProperties.instance.currency < cloth.price) {
-			return;
-		}
-		PlayerProperties.instance.AddCoin (-cloth.price);
-		PlayerProperties.instance.UnlockCloth (cloth);
-		if (equip) {
-			OnSelectCloth (cloth);
+		if (Pay (cloth.price)) {
+			PlayerProperties.instance.UnlockCloth (cloth);
+			if (equip) {
+				OnSelectCloth (cloth);
+			}
 		}
 	}
 

@@ -22,7 +22,7 @@ public class PlayerController : MonoBehaviour {
 	}
 
 	void Update(){
-		// Foods come first, in the order they were tapped; each is eaten on reaching it.
+		// Foods first, in the order tapped, each eaten on reaching it.
 		if (pickUpsToTake.Count > 0) {
 			PickUpBehaviour pb = pickUpsToTake [0];
 			if (SwimTo (pb.transform.position)) {

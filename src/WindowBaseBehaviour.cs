@@ -1,12 +1,8 @@
 using UnityEngine;
 
-public class WindowBaseBehaviour : MonoBehaviour {
+public abstract class WindowBaseBehaviour : MonoBehaviour {
 
-	public virtual void ShowWindow(){
-		gameObject.SetActive (true);
-	}
+	public abstract void ShowWindow();
 
-	public virtual void HideWindow(){
-		gameObject.SetActive (false);
-	}
+	public abstract void HideWindow();
 }

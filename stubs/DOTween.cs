@@ -10,7 +10,6 @@ namespace DG.Tweening {
 	public class Tween {
 		internal object target;
 		internal float delay, duration, time;
-		internal Action begin;
 		internal Action<float> apply;
 		public Tween SetEase(Ease ease) => this;
 		public Tween SetDelay(float seconds) { delay = seconds; return this; }
@@ -23,21 +22,21 @@ namespace DG.Tweening {
 		internal static void Step(float deltaTime) {
 			foreach (Tween t in tweens.ToArray()) {
 				if (t.delay > 0) { t.delay -= deltaTime; continue; }
-				if (t.time == 0) t.begin();
 				t.time += deltaTime;
 				float progress = Math.Min(1, t.time / t.duration);
 				t.apply(progress);
 				if (progress >= 1) tweens.Remove(t);
 			}
 		}
-	}
 
-	public static class ShortcutExtensions {
 		// From the value at the start to the end, plus a punch that swells and comes back.
 		static Tween To(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, Vector3> end, Vector3 punch = default) {
-			Vector3 from = default;
-			Tween t = new Tween { target = target, duration = duration, begin = () => from = get() };
-			t.apply = p => set(from * (1 - p) + end(from) * p + punch * (float)Math.Sin(Math.PI * p));
+			Vector3? start = null;
+			Tween t = new Tween { target = target, duration = duration };
+			t.apply = p => {
+				Vector3 from = start ??= get();
+				set(from * (1 - p) + end(from) * p + punch * (float)Math.Sin(Math.PI * p));
+			};
 			DOTween.tweens.Add(t);
 			return t;
 		}

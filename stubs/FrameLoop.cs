@@ -14,11 +14,7 @@ namespace UnityEngine {
 		static HashSet<Component> started = new();
 
 		public static void Reset() {
-			objects.Clear();
-			destroyed.Clear();
-			coroutines.Clear();
-			started.Clear();
-			DOTween.tweens.Clear();
+			objects.Clear(); destroyed.Clear(); coroutines.Clear(); started.Clear(); DOTween.tweens.Clear();
 		}
 
 		// A prefab stays out of the scene: never awakened, updated, hit or listed.
@@ -29,14 +25,14 @@ namespace UnityEngine {
 			return prefab;
 		}
 
-		public static List<GameObject> Scene() => objects.Where(o => o.inScene && o.activeInHierarchy).ToList();
+		public static List<GameObject> Scene() => objects.Where(o => o.live).ToList();
 
 		public static void Frame(float deltaTime) {
 			Time.deltaTime = deltaTime;
 			List<Component> components = Scene().SelectMany(o => o.components).ToList();
 			foreach (Component c in components) if (started.Add(c)) Call(c, "Start");
 			foreach (Component c in components) Call(c, "Update");
-			foreach (var c in coroutines.ToList()) if (!c.owner.gameObject.inScene || !c.routine.MoveNext()) coroutines.Remove(c);
+			foreach (var c in coroutines.ToList()) if (!c.owner.gameObject.live || !c.routine.MoveNext()) coroutines.Remove(c);
 			DOTween.Step(deltaTime);
 			foreach (GameObject o in destroyed) objects.Remove(o);
 			destroyed.Clear();

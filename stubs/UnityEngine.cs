@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: only the members the game's scripts, the start and the tests call.
+// Stand-in for the Unity engine, with only the members called.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -43,17 +43,13 @@ namespace UnityEngine {
 
 	public static class Time { public static float deltaTime; }
 
-	// Kept in a file in the working folder, so saved values outlive a restart.
+	// A file in the working folder, so saved values outlive a restart; a key's last line holds its value.
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
-		static Dictionary<string, string> Load() => File.Exists(file) ? File.ReadAllLines(file).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1]) : new();
-		public static bool HasKey(string key) => Load().ContainsKey(key);
-		public static string GetString(string key) => Load().GetValueOrDefault(key, "");
-		public static void SetString(string key, string value) {
-			Dictionary<string, string> prefs = Load();
-			prefs[key] = value;
-			File.WriteAllLines(file, prefs.Select(p => p.Key + "\t" + p.Value));
-		}
+		static string[] Line(string key) => File.Exists(file) ? File.ReadLines(file).Select(l => l.Split('\t')).LastOrDefault(p => p[0] == key) : null;
+		public static bool HasKey(string key) => Line(key) != null;
+		public static string GetString(string key) => Line(key)?[1] ?? "";
+		public static void SetString(string key, string value) => File.AppendAllText(file, key + "\t" + value + "\n");
 		public static void DeleteAll() => File.Delete(file);
 	}
 
@@ -103,14 +99,14 @@ namespace UnityEngine {
 		public GameObject(string name = "GameObject", params Type[] types) {
 			this.name = name;
 			FrameLoop.objects.Add(this);
-			AddComponent(types.Contains(typeof(RectTransform)) ? typeof(RectTransform) : typeof(Transform));
-			foreach (Type t in types) if (t != typeof(RectTransform)) AddComponent(t);
+			if (!types.Contains(typeof(RectTransform))) AddComponent(typeof(Transform));
+			foreach (Type t in types) AddComponent(t);
 		}
 
 		public GameObject gameObject => this;
-		public Transform transform => (Transform)components[0];
-		public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-		internal bool inScene => FrameLoop.objects.Contains(this) && (transform.parent == null || transform.parent.gameObject.inScene);
+		public Transform transform => GetComponent<Transform>();
+		// Active and in the scene, as its parents are.
+		internal bool live => activeSelf && FrameLoop.objects.Contains(this) && (transform.parent == null || transform.parent.gameObject.live);
 
 		public void SetActive(bool value) => activeSelf = value;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
@@ -121,13 +117,11 @@ namespace UnityEngine {
 			components.Add(c);
 			// Public lists start empty, as Unity's serializer leaves them.
 			foreach (FieldInfo f in type.GetFields())
-				if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
-			if (inScene) FrameLoop.Call(c, "Awake");
+				if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(c) == null) f.SetValue(c, Activator.CreateInstance(f.FieldType));
+			if (live) FrameLoop.Call(c, "Awake");
 			return c;
 		}
-		public void SendMessage(string methodName, object value = null) {
-			foreach (Component c in components.ToList()) FrameLoop.Call(c, methodName, value);
-		}
+		public void SendMessage(string methodName, object value = null) => components.ToList().ForEach(c => FrameLoop.Call(c, methodName, value));
 		public static GameObject Find(string name) => FrameLoop.Scene().FirstOrDefault(o => o.name == name);
 	}
 
@@ -168,7 +162,7 @@ namespace UnityEngine {
 		public Vector3 ScreenToWorldPoint(Vector3 screen) => transform.position + new Vector3((screen.x - 300) / 100, (screen.y - 500) / 100, screen.z);
 	}
 
-	public class Collider2D : Component { public Vector2 size = new(1, 1); }
+	public class Collider2D : Component { public Vector2 size; }
 	public struct RaycastHit2D { public Collider2D collider; public Vector2 point; }
 
 	public static class Physics2D {
