@@ -166,7 +166,7 @@ public class AquariumManager : MonoBehaviour {
 		shits.Add (pb);
 
 		d.transform.localScale = Vector3.zero;
-		d.transform.DOScale (pickupPrefab.transform.localScale, 0.25f).SetEase(Ease.InCubic);
+		d.transform.DOScale (shitPrefab.transform.localScale, 0.25f).SetEase(Ease.InCubic);
 	}
 
 	void OnApplicationPause(bool pause){
@@ -198,7 +198,7 @@ public class AquariumManager : MonoBehaviour {
 			return;
 		}
 		
-		// The saved value is a last-taken time, but it is parsed into nextPickUpTime, and the
+		// The saved value is a reference time, but it is parsed into nextPickUpTime, and the
 		// elapsed time is counted from it.
 		nextPickUpTime = DateTime.Parse (PlayerPrefs.GetString ("lastPickUpTime"));
 
@@ -209,7 +209,7 @@ public class AquariumManager : MonoBehaviour {
 			// Number of drops missed while away, using the average interval: with min 60 and max
 			// 120, 900s passed gives 900/90 = 10 pick ups.
 			iterations = Mathf.RoundToInt (((float)timePassed.TotalSeconds)/((minTimeForNextPickUp + maxTimeForNextPickUp) / 2.0f));
-			for (int i = 0; i < iterations; i++) {
+			for (int i = 0; i < iterations && currentPickUps.Count < maxPickUpCount; i++) {
 				// Only the last pass, or the one that fills the cap, sets a new random next time,
 				// so earlier passes do not push the timer forward.
 				CreatePickUp (i == (iterations - 1) || currentPickUps.Count == (maxPickUpCount - 1));
@@ -218,6 +218,7 @@ public class AquariumManager : MonoBehaviour {
 					break;
 				}
 			}
+			PlayerPrefs.SetString ("lastPickUpTime", UnbiasedTime.Instance.Now ().ToString ());
 		}
 		// Nothing was owed: schedule one average interval ahead and save that as the reference
 		// time.
@@ -240,13 +241,14 @@ public class AquariumManager : MonoBehaviour {
 		if (timePassed.TotalSeconds > 0) {
 			// Same average-interval estimate as for pick ups, capped by maxShitCount below.
 			iterations = Mathf.RoundToInt (((float)timePassed.TotalSeconds)/((minTimeForNextShit + maxTimeForNextShit) / 2.0f));
-			for (int i = 0; i < iterations; i++) {
+			for (int i = 0; i < iterations && shits.Count < maxShitCount; i++) {
 				// Every pass resets nextShitTime, so after catch-up the timer counts from now.
 				CreateShit (true);
 				if(shits.Count >= maxShitCount){
 					break;
 				}
 			}
+			PlayerPrefs.SetString ("lastShitTime", UnbiasedTime.Instance.Now ().ToString ());
 		}
 		// Nothing owed yet: next dropping one average interval from now, saved as the reference
 		// time.

@@ -1,4 +1,4 @@
-// Stand-in for DOTween: linear tweens run after their delay, stepped by FrameLoop; the ease is unused.
+// Stand-in for DOTween: linear tweens, stepped by FrameLoop.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,7 +29,7 @@ namespace DG.Tweening {
 			}
 		}
 
-		// From the value at the start to the end, plus a punch that swells and comes back.
+		// From start to end, plus a punch that swells and comes back.
 		static Tween To(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, Func<Vector3, Vector3> end, Vector3 punch = default) {
 			Vector3? start = null;
 			Tween t = new Tween { target = target, duration = duration };

@@ -1,4 +1,4 @@
-// Stand-in for the Unity host's frame loop (not a Unity API): the scene, its frames and its list.
+// Stand-in for the Unity host's frame loop (not a Unity API).
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;

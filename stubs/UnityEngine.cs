@@ -43,7 +43,7 @@ namespace UnityEngine {
 
 	public static class Time { public static float deltaTime; }
 
-	// A file in the working folder, so saved values outlive a restart; a key's last line holds its value.
+	// A file in the working folder; a key's last line holds its value.
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.txt";
 		static string[] Line(string key) => File.Exists(file) ? File.ReadLines(file).Select(l => l.Split('\t')).LastOrDefault(p => p[0] == key) : null;
@@ -158,7 +158,7 @@ namespace UnityEngine {
 	public class Camera : Component {
 		public static Camera main;
 		void Awake() { main = this; }
-		// Orthographic: a 600 x 1000 pixel screen, 100 pixels a unit, centred on the camera.
+		// A 600 x 1000 pixel screen, 100 pixels a unit, centred on the camera.
 		public Vector3 ScreenToWorldPoint(Vector3 screen) => transform.position + new Vector3((screen.x - 300) / 100, (screen.y - 500) / 100, screen.z);
 	}
 

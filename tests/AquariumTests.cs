@@ -7,9 +7,10 @@ using Xunit;
 public class AquariumTests {
 	AquariumManager aquarium => AquariumManager.instance;
 	PlayerProperties properties => PlayerProperties.instance;
+	(int, int) onScreen => (aquarium.currentPickUps.Count, aquarium.shits.Count);
 	Vector3 player => PlayerController.instance.transform.position;
 
-	// The example's scene, with both times saved that many seconds ago.
+	// The example's scene, both times saved that many seconds ago.
 	static void Start(int savedSecondsAgo = 0) {
 		PlayerPrefs.DeleteAll();
 		if (savedSecondsAgo > 0) Save(savedSecondsAgo);
@@ -20,6 +21,8 @@ public class AquariumTests {
 		PlayerPrefs.SetString("lastPickUpTime", DateTime.Now.AddSeconds(-secondsAgo).ToString());
 		PlayerPrefs.SetString("lastShitTime", DateTime.Now.AddSeconds(-secondsAgo).ToString());
 	}
+
+	static void Resume() => FrameLoop.Scene().ForEach(o => o.SendMessage("OnApplicationPause", false));
 
 	static void Run(float seconds) {
 		for (float t = 0; t < seconds; t += 0.05f) FrameLoop.Frame(0.05f);
@@ -34,23 +37,26 @@ public class AquariumTests {
 	public void FoodAndDroppingsAppearOnTheirTimersUpToTen() {
 		Start();
 		Run(0.3f);
-		Assert.Equal((1, 1), (aquarium.currentPickUps.Count, aquarium.shits.Count));
+		Assert.Equal((1, 1), onScreen);
 		Assert.Equal(Vector3.one, aquarium.currentPickUps[0].transform.localScale);
 		for (int i = 0; i < 12; i++) {
 			aquarium.nextPickUpTime = aquarium.nextShitTime = DateTime.MinValue;
 			Run(0.05f);
 		}
-		Assert.Equal((10, 10), (aquarium.currentPickUps.Count, aquarium.shits.Count));
+		Assert.Equal((10, 10), onScreen);
 	}
 
 	[Fact]
 	public void RestartAndResumeCatchUpFromTheSavedTimesUpToTen() {
 		Start(450);
 		Run(0.05f);
-		Assert.Equal((5, 4), (aquarium.currentPickUps.Count, aquarium.shits.Count));
-		Save(100000);
-		foreach (GameObject o in FrameLoop.Scene()) o.SendMessage("OnApplicationPause", false);
-		Assert.Equal((10, 10), (aquarium.currentPickUps.Count, aquarium.shits.Count));
+		Resume();
+		Assert.Equal((5, 4), onScreen);
+		for (int i = 0; i < 2; i++) {
+			Save(100000);
+			Resume();
+		}
+		Assert.Equal((10, 10), onScreen);
 	}
 
 	[Fact]
