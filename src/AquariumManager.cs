@@ -73,7 +73,7 @@ public class AquariumManager : MonoBehaviour {
 	public void OnPickUpTaken(PickUpBehaviour pb){
 		currentPickUps.Remove (pb);
 
-		GameObject addExpTxt = Instantiate (addExpTxtPrefab, inGamePanel.transform) as GameObject;
+		GameObject addExpTxt = Instantiate (addExpTxtPrefab, inGamePanel.transform);
 		// The cast assumes every entry in currentPickUps carries a Food_PickUpBehaviour, as
 		// CreatePickUp sets up.
 		addExpTxt.GetComponent<Text> ().text = "+" + PlayerProperties.instance.GetExpForFood (((Food_PickUpBehaviour)pb).currentFood);
@@ -95,7 +95,7 @@ public class AquariumManager : MonoBehaviour {
 
 		PlayerProperties.instance.AddCoin (10);
 
-		GameObject addCoinTxt = Instantiate (addCoinsTxtPrefab, inGamePanel.transform) as GameObject;
+		GameObject addCoinTxt = Instantiate (addCoinsTxtPrefab, inGamePanel.transform);
 		addCoinTxt.GetComponent<Text> ().text = "+" + 10;
 		// The transform is still readable here because Destroy only takes effect at the end of the
 		// frame.
@@ -126,10 +126,10 @@ public class AquariumManager : MonoBehaviour {
 
 	public void CreatePickUp(bool useTime = true){
 		if (useTime) {
-			nextPickUpTime = UnbiasedTime.Instance.Now () + new TimeSpan(0, 0, Mathf.RoundToInt (UnityEngine.Random.Range (minTimeForNextPickUp, maxTimeForNextPickUp)));;
+			nextPickUpTime = UnbiasedTime.Instance.Now () + new TimeSpan(0, 0, Mathf.RoundToInt (UnityEngine.Random.Range (minTimeForNextPickUp, maxTimeForNextPickUp)));
 		}
 		Vector3 p = new Vector3(UnityEngine.Random.Range(-2.5f, 2.5f), UnityEngine.Random.Range(1.5f, 6.0f),-1f);
-		GameObject d = Instantiate (pickupPrefab, p, Quaternion.identity) as GameObject;
+		GameObject d = Instantiate (pickupPrefab, p, Quaternion.identity);
 		d.name = "PickUp_" + pickUpCreatedCount;
 
 		pickUpCreatedCount++;
@@ -140,7 +140,7 @@ public class AquariumManager : MonoBehaviour {
 		currentPickUps.Add(pb);
 
 		d.transform.localScale = Vector3.zero;
-		Vector3 rotationVector = new Vector3 (0, 0, (float)UnityEngine.Random.Range (0, 180));
+		Vector3 rotationVector = new Vector3 (0, 0, UnityEngine.Random.Range (0, 180));
 		d.transform.localEulerAngles = rotationVector;
 		// Drifts down half a unit while turning 90 degrees over 2 seconds; scale grows from zero.
 		d.transform.DOMove (p - Vector3.up * 0.5f, 2).SetEase (Ease.Linear);
@@ -154,7 +154,7 @@ public class AquariumManager : MonoBehaviour {
 			nextShitTime = UnbiasedTime.Instance.Now () + new TimeSpan(0, 0, Mathf.RoundToInt (UnityEngine.Random.Range (minTimeForNextShit, maxTimeForNextShit)));
 		}
 		Vector3 p = new Vector3(UnityEngine.Random.Range(-2.5f, 2.5f), UnityEngine.Random.Range(-0.65f, 0.25f),-1f);
-		GameObject d = Instantiate (shitPrefab, p, Quaternion.identity) as GameObject;
+		GameObject d = Instantiate (shitPrefab, p, Quaternion.identity);
 		// Shares the pick-up counter so every spawned object gets a distinct numeric suffix.
 		d.name = "Shit_" + pickUpCreatedCount;
 
